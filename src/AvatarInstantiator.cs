@@ -16,6 +16,7 @@ public class AvatarInstantiator : MonoBehaviour
     private List<GameObject> avatars = new List<GameObject>();
     private List<UserData> users = new List<UserData>();
     
+    public string url = "https://avatars.example/10years/data/allPublicUserData.csv";
     public GameObject meshes;
     public GameObject player;
 
@@ -61,8 +62,6 @@ public class AvatarInstantiator : MonoBehaviour
     {
         WWWForm form = new WWWForm();
         Dictionary<string, string> headers = form.headers;
-
-        string url = "https://avatars.example/10years/data/allPublicUserData.csv";
 
         headers["Authorization"] = "Basic " + Convert.ToBase64String(System.Text.Encoding.ASCII.GetBytes("USERNAME_PLACEHOLDER:PASSWORD_PLACEHOLDER"));
 

@@ -7,11 +7,12 @@ using UnityEngine.UI;
 public class CheckForInternetConnection : MonoBehaviour {
 
     private bool isConnected;
+    public string url = "http://google.com";
 
     // Use this for initialization
     void Start () {
 
-        checkInternetConnection();
+        StartCoroutine(checkInternetConnection());
         if (isConnected) { 
                 
             GameObject.Find("InternetConnection").GetComponent<Canvas>().enabled = false; 
@@ -40,18 +41,18 @@ public class CheckForInternetConnection : MonoBehaviour {
 
     IEnumerator checkInternetConnection() {
 
-        WWW www = new WWW("http://google.com");
+        WWW www = new WWW(url);
 
         yield return www;
         if (www.error != null) {
           
           isConnected = false;
-          GameObject.Find("InternetConnection").GetComponent<Canvas>().enabled = false; 
-          SceneManager.LoadScene("registration");
+          GameObject.Find("InternetConnection").GetComponent<Canvas>().enabled = true; 
 
         } else {
             isConnected = true;
-            GameObject.Find("InternetConnection").GetComponent<Canvas>().enabled = true; 
+            GameObject.Find("InternetConnection").GetComponent<Canvas>().enabled = false; 
+            SceneManager.LoadScene("registration");
         }
     }
 

@@ -9,8 +9,10 @@ public class CodeSecurity : MonoBehaviour {
 	public int required_pin;
 
 	public GameObject codeMenu;
+	public GameObject unlockFailedNote;
 	
 	void Start () {
+		CheckPinAndUnlock(PlayerPrefs.GetInt(pin_save_location));
 	}
 	
 	public void SavePin(int pin){
@@ -40,5 +42,6 @@ public class CodeSecurity : MonoBehaviour {
 	}
 
 	public void DisplayUnlockFailed(){
+		unlockFailedNote.SetActive(true);
 	}
 }

@@ -1,9 +1,4 @@
 using System;
-using Common;
-using Memories;
-using Quick_Start;
-using TUIOsharp.Entities;
-using TUIOsharp.Events;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
