@@ -39,6 +39,7 @@ public class LWCSwipe : MonoBehaviour
             {
                 origScreenPos = Input.mousePosition;
                 origRot = cameraContainer.localRotation.eulerAngles;
+                if (origRot.x > 180) origRot.x -= 360;
                 dragging = true;
             }
         }
