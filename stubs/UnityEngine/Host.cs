@@ -347,7 +347,11 @@ namespace UnityEngine
 		/// <summary>Forgets every object, coroutine, preference and input, for a fresh start.</summary>
 		public static void Reset()
 		{
-			foreach (GameObject go in all) go.destroyed = true;
+			foreach (GameObject go in all)
+			{
+				go.destroyed = true;
+				foreach (Component c in go.components) c.destroyed = true;
+			}
 			all = new List<GameObject>();
 			routines = new List<Routine>();
 			invokes.Clear();
