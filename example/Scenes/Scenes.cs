@@ -12,6 +12,7 @@ public static partial class Scenes
 	{
 		Host.RegisterScene("splash", Splash);
 		Host.RegisterScene("LWCscene", LWC);
+		Host.RegisterScene("main", MainScene);
 	}
 
 	/// <summary>A URL on this machine's local web server for a file under stubs/data.</summary>
