@@ -1,6 +1,7 @@
 // The typed commands: each turns into the input a user would give, then one frame runs
 // (wait runs its seconds of frames). show prints the active objects.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -59,7 +60,7 @@ public static class Commands
 				VideoPlayer.EndAll();
 				break;
 			default:
-				Console.WriteLine("unknown command: " + line);
+				Host.Out.WriteLine("unknown command: " + line);
 				return true;
 		}
 		Host.Step();
@@ -89,8 +90,23 @@ public static class Commands
 		Selectable s = go == null ? null : go.GetComponent<Selectable>();
 		if (s == null) Debug.Log("no active button or toggle named " + name);
 		else if (!s.interactable) Debug.Log(name + " is not interactable");
+		else if (CoveredBy(go) is GameObject cover) Debug.Log(name + " is covered by " + cover.name);
 		else if (s is Button b) Guard(() => b.onClick.Invoke());
 		else if (s is Toggle t) Guard(() => t.isOn = t.group != null || !t.isOn);
+	}
+
+	/// <summary>A covering panel drawn later (above) that takes the click while its image is a raycast target.</summary>
+	static GameObject CoveredBy(GameObject target)
+	{
+		List<GameObject> order = new List<GameObject>();
+		foreach (GameObject root in Host.Objects().Where(g => g.transform.parent == null)) Walk(root.transform, order);
+		return order.Skip(order.IndexOf(target) + 1).FirstOrDefault(g => Scenes.Covering.Contains(g) && g.activeInHierarchy && g.GetComponent<Image>().raycastTarget);
+	}
+
+	static void Walk(Transform t, List<GameObject> order)
+	{
+		order.Add(t.gameObject);
+		foreach (Transform child in t) Walk(child, order);
 	}
 
 	/// <summary>A touch on the Nth active object of that name: its scripts' OnMouseDown.</summary>
@@ -116,19 +132,19 @@ public static class Commands
 	{
 		if (name == null)
 		{
-			Console.WriteLine("scene " + Host.ActiveScene + ", t=" + Time.time.ToString("F2", CultureInfo.InvariantCulture) + "s");
+			Host.Out.WriteLine("scene " + Host.ActiveScene + ", t=" + Time.time.ToString("F2", CultureInfo.InvariantCulture) + "s");
 			foreach (GameObject root in Host.Objects().Where(g => g.transform.parent == null && g.activeSelf)) Print(root.transform, 0);
 			return;
 		}
 		GameObject go = GameObject.Find(name);
-		if (go == null) Console.WriteLine("no active object named " + name);
+		if (go == null) Host.Out.WriteLine("no active object named " + name);
 		else Print(go.transform, 0);
 	}
 
 	static void Print(Transform t, int depth)
 	{
 		string line = new string(' ', depth * 2) + t.name + Describe(t);
-		Console.WriteLine(line);
+		Host.Out.WriteLine(line);
 		foreach (Transform child in t)
 			if (child.gameObject.activeSelf) Print(child, depth + 1);
 	}

@@ -15,6 +15,12 @@ public class MainTests
 		BackButton.currentBackButtonAction = "quit";
 	}
 
+	/// <summary>As a user gets to the menu at the first start: cancel the presenter, then the PIN.</summary>
+	static void Unlock()
+	{
+		Play.Do("click CancelButton", "wait 1.2", "type CodeInput 1010", "click UnlockButton");
+	}
+
 	static GameObject Any(string name) { return Host.Objects().First(g => g.name == name); }
 
 	static bool Active(string name) { return Any(name).activeInHierarchy; }
@@ -38,6 +44,7 @@ public class MainTests
 	public void J2_MenuButtonTogglesTheMenuWithItsColourCloseAndQuit()
 	{
 		OpenMain();
+		Unlock();
 		UnityEngine.UI.Image button = Play.Get<UnityEngine.UI.Image>("MenuButton");
 		Play.Do("click MenuButton");
 		Assert.True(Active("MainMenu"));
@@ -57,6 +64,7 @@ public class MainTests
 	public void J3_MainSceneSpeaksTheSystemLanguage(SystemLanguage language, string signUp, string legal, string note, string headline)
 	{
 		OpenMain(language);
+		Unlock();
 		Any("InternetConnection").GetComponent<CheckForInternetConnection>().url = Offline;
 		Play.Do("click MenuButton", "click LegalNoticeButton", "click SignUpButton", "wait 0.1");
 		Assert.Equal(headline, Play.Get<UnityEngine.UI.Image>("Headline").sprite.name);
@@ -69,6 +77,7 @@ public class MainTests
 	public void J4_MenuEntriesOpenTheirTargets()
 	{
 		OpenMain();
+		Unlock();
 		Play.Do("click MenuButton", "click VRTourButton", "click LegalNoticeButton", "click SignUpButton");
 		Assert.Equal(new[] { "http://vrviewer.example/Tour_1_PTV.html" }, Application.openedUrls);
 		Assert.True(Active("ImpressumPanel"));
@@ -77,6 +86,7 @@ public class MainTests
 		foreach (string[] entry in new[] { new[] { "LookWhosComingButton", "LWCscene" }, new[] { "ARTourButton", "ARTour" } })
 		{
 			OpenMain();
+			Unlock();
 			Play.Do("click MenuButton", "click " + entry[0], "wait 0.1");
 			Assert.Equal(entry[1], Host.ActiveScene);
 			Assert.Equal("goto-main", BackButton.currentBackButtonAction);
@@ -101,6 +111,7 @@ public class MainTests
 		Assert.Equal("PresenterOut", panel.playing);
 		Play.Do("wait 0.6");
 		Assert.False(Active("IntroductionPanel") || Active("CancelButton") || lips.IsPlaying);
+		Play.Do("type CodeInput 1010", "click UnlockButton");
 		Host.LoadScene("main");
 		Play.Do("wait 1");
 		Assert.Equal(1, Count("LipSync plays"));
@@ -136,9 +147,9 @@ public class MainTests
 	public void J7_CodeMenuStaysUntilTheRightPinWhichIsSavedForTheNextStart()
 	{
 		OpenMain();
-		Play.Do("wait 0.1");
+		Play.Do("click CancelButton", "wait 1.2", "click MenuButton");
 		Assert.True(Active("CodeMenu"));
-		Assert.False(Active("UnlockFailed"));
+		Assert.False(Active("UnlockFailed") || Active("MainMenu"));
 		Play.Do("type CodeInput 1010", "click UnlockButton");
 		Assert.False(Active("CodeMenu"));
 		Host.LoadScene("main");
@@ -152,7 +163,7 @@ public class MainTests
 	public void CodeSecurity_WrongPinOrTextShowsTheFailureNote(string entered)
 	{
 		OpenMain();
-		Play.Do("type CodeInput " + entered, "click UnlockButton");
+		Play.Do("click CancelButton", "wait 1.2", "type CodeInput " + entered, "click UnlockButton");
 		Assert.True(Active("UnlockFailed"));
 		Assert.True(Active("CodeMenu"));
 	}
@@ -161,6 +172,7 @@ public class MainTests
 	public void BackButton_QuitCloseImpressumAndGotoMain()
 	{
 		OpenMain();
+		Unlock();
 		Play.Do("key escape");
 		Assert.True(Application.quitRequested);
 		Play.Do("click MenuButton", "click LegalNoticeButton", "key escape");
@@ -179,6 +191,7 @@ public class MainTests
 	public void J8_SignUpChecksTheConnection(string url, string scene)
 	{
 		OpenMain();
+		Unlock();
 		GameObject note = Any("InternetConnection");
 		if (url != null) note.GetComponent<CheckForInternetConnection>().url = url;
 		Play.Do("click MenuButton", "click SignUpButton", "wait 0.5");

@@ -14,6 +14,7 @@ public static class Play
 	public static void Start(string scene, SystemLanguage language = SystemLanguage.English)
 	{
 		Host.Reset();
+		BackButton.currentBackButtonAction = "quit";
 		Output = new StringWriter();
 		Host.Out = Output;
 		Game.Boot(language);

@@ -1,6 +1,7 @@
 // The scenes the example builds: only the objects the scripts look up or are wired to, with their
 // fields and button listeners set as the inspector would. Each scene is in a file of its own.
 using System;
+using System.Collections.Generic;
 using TMPro;
 using UnityEngine;
 using UnityEngine.Events;
@@ -14,6 +15,9 @@ public static partial class Scenes
 		Host.RegisterScene("LWCscene", LWC);
 		Host.RegisterScene("main", MainScene);
 	}
+
+	/// <summary>Panels that cover the whole screen: while one shows a raycast-target image, what lies under it takes no clicks.</summary>
+	public static readonly HashSet<GameObject> Covering = new HashSet<GameObject>();
 
 	/// <summary>A URL on this machine's local web server for a file under stubs/data.</summary>
 	public static string DataUrl(string file) { return LocalWebServer.BaseUrl + file; }
