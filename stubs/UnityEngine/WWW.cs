@@ -20,7 +20,8 @@ namespace UnityEngine
 		}
 
 		public string url { get; private set; }
-		public bool isDone { get { return fetch.IsCompleted; } }
+		/// <summary>A fetch takes no simulated time: polling waits for it, so a run is the same each time.</summary>
+		public bool isDone { get { WaitUntilDone(); return true; } }
 		public byte[] bytes { get { WaitUntilDone(); return fetch.Result.data ?? new byte[0]; } }
 		public string error { get { WaitUntilDone(); return fetch.Result.error; } }
 		public string text { get { return Encoding.UTF8.GetString(bytes); } }
