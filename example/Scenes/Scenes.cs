@@ -11,6 +11,7 @@ public static partial class Scenes
 	public static void RegisterAll()
 	{
 		Host.RegisterScene("splash", Splash);
+		Host.RegisterScene("ARTour", ARTour);
 	}
 
 	/// <summary>A URL on this machine's local web server for a file under stubs/data.</summary>
