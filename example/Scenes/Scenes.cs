@@ -15,6 +15,7 @@ public static partial class Scenes
 		Host.RegisterScene("LWCscene", LWC);
 		Host.RegisterScene("main", MainScene);
 		Host.RegisterScene("registration", Registration);
+		Host.RegisterScene("ARTour", ARTour);
 	}
 
 	/// <summary>Panels that cover the whole screen: while one shows a raycast-target image, what lies under it takes no clicks.</summary>
