@@ -196,6 +196,7 @@ public class MainTests
 		if (url != null) note.GetComponent<CheckForInternetConnection>().url = url;
 		Play.Do("click MenuButton", "click SignUpButton", "wait 0.5");
 		Assert.Equal(scene, Host.ActiveScene);
+		Assert.Equal("goto-main", BackButton.currentBackButtonAction);
 		if (url == null) return;
 		Assert.True(note.activeSelf && note.GetComponent<Canvas>().enabled);
 		Assert.Equal(1f, note.GetComponent<CanvasGroup>().alpha);

@@ -73,6 +73,7 @@ public class RegistrationTests
 		Play.Do("click ConfirmButton");
 		Assert.False(panel.activeSelf);
 		Assert.Equal("LWCscene", Host.ActiveScene);
+		Assert.Equal("goto-main", BackButton.currentBackButtonAction);
 	}
 
 	[Fact]

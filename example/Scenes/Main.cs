@@ -22,7 +22,7 @@ public static partial class Scenes
 		menu.MenuButton = Button("MenuButton", menu.transform, menu.ToggleMenu).gameObject;
 		Transform m = (menu.MainMenu = Obj("MainMenu", menu.transform)).transform;
 		loc.v1MenuHeadlineImage = Add<Image>("Headline", m);
-		loc.v1MenuSignUp = Tmp("SignUpText", Button("SignUpButton", m, () => connection.SetActive(true)).transform);
+		loc.v1MenuSignUp = Tmp("SignUpText", Button("SignUpButton", m, () => { connection.SetActive(true); back.SetBackButtonAction("goto-main"); }).transform);
 		loc.v1MenuLookWhosComing = Tmp("LookWhosComingText", Button("LookWhosComingButton", m, scenes.openLWC).transform);
 		Button("ARTourButton", m, scenes.openAR);
 		Button("VRTourButton", m, scenes.openVR);

@@ -137,6 +137,6 @@ public static partial class Scenes
 		GameObject confirm = Obj("ConfirmationPanel", panel, false);
 		ui.confirmationpanel = confirm;
 		loc.avdes_sendtoagree = Tmp("PrivacyNote", confirm.transform);
-		Button("ConfirmButton", confirm.transform, ui.openThankYouMessage);
+		Button("ConfirmButton", confirm.transform, ui.openThankYouMessage).onClick.AddListener(() => back.SetBackButtonAction("goto-main"));
 	}
 }
