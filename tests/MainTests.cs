@@ -78,10 +78,11 @@ public class MainTests
 	{
 		OpenMain();
 		Unlock();
-		Play.Do("click MenuButton", "click VRTourButton", "click LegalNoticeButton", "click SignUpButton");
+		Play.Do("click MenuButton", "click VRTourButton", "click LegalNoticeButton");
 		Assert.Equal(new[] { "http://vrviewer.example/Tour_1_PTV.html" }, Application.openedUrls);
 		Assert.True(Active("ImpressumPanel"));
 		Assert.Equal("close-impressum", BackButton.currentBackButtonAction);
+		Play.Do("click SignUpButton");
 		Assert.True(Active("InternetConnection"));
 		foreach (string[] entry in new[] { new[] { "LookWhosComingButton", "LWCscene" }, new[] { "ARTourButton", "ARTour" } })
 		{
