@@ -219,7 +219,7 @@ namespace UnityEngine
 
 		static GameObject CopyTree(GameObject source, Transform parent, Dictionary<object, object> map)
 		{
-			GameObject copy = new GameObject(source.name) { tag = source.tag, layer = source.layer, active = source.active };
+			GameObject copy = new GameObject(source.name) { tag = source.tag, active = source.active };
 			map[source] = copy;
 			copy.components.Clear();
 			foreach (Component c in source.components.Where(c => !c.destroyed))
@@ -398,7 +398,5 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Host.Out.WriteLine(message); }
-		public static void LogWarning(object message) { Log(message); }
-		public static void LogError(object message) { Log(message); }
 	}
 }

@@ -22,7 +22,6 @@ namespace UnityEngine
 		}
 
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
-		public static implicit operator bool(Object o) { return !(o is null) && !o.destroyed; }
 		public override bool Equals(object o) { return o is Object other ? this == other : o == null && destroyed; }
 		public override int GetHashCode() { return System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this); }
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
@@ -36,7 +35,6 @@ namespace UnityEngine
 
 		public static T Instantiate<T>(T original) where T : Object { return (T)Host.Clone(original, null); }
 		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Host.Clone(original, parent); }
-		public static Object Instantiate(Object original) { return Host.Clone(original, null); }
 
 		public static T FindObjectOfType<T>() where T : Object
 		{
@@ -50,7 +48,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
+	public enum PrimitiveType { Cube }
 
 	public sealed class GameObject : Object
 	{
@@ -58,9 +56,6 @@ namespace UnityEngine
 		internal bool active = true;
 		internal bool keptOnLoad;
 		public string tag = "Untagged";
-		public int layer;
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name, params Type[] types)
 		{
@@ -71,7 +66,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return (Transform)components[0]; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && !destroyed && (transform.parent is null || transform.parent.gameObject.activeInHierarchy); } }
 
@@ -103,7 +97,6 @@ namespace UnityEngine
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 		public T GetComponent<T>() { return transform.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return transform.GetComponent(type); }
 		public T[] GetComponents<T>() { return transform.GetComponents<T>(); }
 		public T GetComponentInChildren<T>(bool includeInactive = false) { return transform.GetComponentInChildren<T>(includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return transform.GetComponentsInChildren<T>(includeInactive); }
@@ -152,17 +145,11 @@ namespace UnityEngine
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
 		public override string name { get { return go.name; } set { go.name = value; } }
-		public string tag { get { return go.tag; } set { go.tag = value; } }
 
 		public T GetComponent<T>()
 		{
 			foreach (Component c in go.components) if (c is T t && !c.destroyed) return t;
 			return default(T);
-		}
-
-		public Component GetComponent(Type type)
-		{
-			return go.components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
 		}
 
 		public T[] GetComponents<T>() { return go.components.Where(c => !c.destroyed).OfType<T>().ToArray(); }
@@ -206,8 +193,6 @@ namespace UnityEngine
 		public static void print(object message) { Debug.Log(message); }
 	}
 
-	public enum Space { World, Self }
-
 	public class Transform : Component, IEnumerable
 	{
 		internal Transform parentTransform;
@@ -247,7 +232,6 @@ namespace UnityEngine
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		public Vector3 TransformPoint(Vector3 p) { return rotation * Vector3.Scale(lossyScale, p) + position; }
 
@@ -278,7 +262,6 @@ namespace UnityEngine
 			localScl = new Vector3(ps.x == 0 ? scale.x : scale.x / ps.x, ps.y == 0 ? scale.y : scale.y / ps.y, ps.z == 0 ? scale.z : scale.z / ps.z);
 		}
 
-		public void LookAt(Transform target) { LookAt(target.position, Vector3.up); }
 		public void LookAt(Transform target, Vector3 worldUp) { LookAt(target.position, worldUp); }
 		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
 		public void LookAt(Vector3 worldPosition, Vector3 worldUp)

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
+	public enum CameraClearFlags { Skybox = 1, SolidColor = 2 }
 
 	public class Mesh : Object { }
 
@@ -31,11 +31,10 @@ namespace UnityEngine
 	public class Sprite : Object
 	{
 		public Texture2D texture { get; private set; }
-		public Rect rect { get; private set; }
 
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
 		{
-			return new Sprite { texture = texture, rect = rect, name = texture.name };
+			return new Sprite { texture = texture, name = texture.name };
 		}
 	}
 
@@ -52,17 +51,13 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		public Material material;
-		public bool enabled = true;
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 	}
 
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer { }
 
-	public class SpriteRenderer : Renderer
-	{
-		public Sprite sprite;
-	}
+	public class SpriteRenderer : Renderer { }
 
 	public class MeshFilter : Component
 	{
@@ -97,7 +92,6 @@ namespace UnityEngine
 		}
 
 		public void SetTrigger(int id) { triggers.Add(names.TryGetValue(id, out string n) ? n : id.ToString()); }
-		public void SetTrigger(string name) { triggers.Add(name); }
 		public void Play(string stateName) { playing = stateName; }
 	}
 

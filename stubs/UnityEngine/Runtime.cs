@@ -6,9 +6,9 @@ using System.Globalization;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None, Backspace, Return, Escape, Space }
-	public enum SystemLanguage { English, German, French, Spanish, Italian, Unknown }
-	public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation }
+	public enum KeyCode { None, Escape }
+	public enum SystemLanguage { English, German }
+	public enum ScreenOrientation { Unknown, Portrait, LandscapeLeft }
 
 	public class Gyroscope
 	{
@@ -20,7 +20,6 @@ namespace UnityEngine
 	{
 		static readonly HashSet<KeyCode> keysUp = new HashSet<KeyCode>();
 		static readonly bool[] held = new bool[3], down = new bool[3], up = new bool[3];
-		static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
 		public static Vector3 mousePosition;
 		public static Gyroscope gyro { get; private set; } = new Gyroscope();
@@ -29,7 +28,7 @@ namespace UnityEngine
 		public static bool GetMouseButton(int button) { return held[button]; }
 		public static bool GetMouseButtonDown(int button) { return down[button]; }
 		public static bool GetMouseButtonUp(int button) { return up[button]; }
-		public static float GetAxis(string axisName) { return axes.TryGetValue(axisName, out float v) ? v : 0f; }
+		public static float GetAxis(string axisName) { return 0f; }
 
 		/// <summary>Host side: a key released during the next frame.</summary>
 		public static void ReleaseKey(KeyCode key) { keysUp.Add(key); }
@@ -43,8 +42,6 @@ namespace UnityEngine
 			held[0] = pressed;
 		}
 
-		public static void SetAxis(string axisName, float value) { axes[axisName] = value; }
-
 		internal static void EndFrame()
 		{
 			keysUp.Clear();
@@ -55,7 +52,6 @@ namespace UnityEngine
 		{
 			EndFrame();
 			held[0] = false;
-			axes.Clear();
 			mousePosition = Vector3.zero;
 			gyro = new Gyroscope();
 		}
@@ -114,7 +110,6 @@ namespace UnityEngine
 
 		public static int GetInt(string key, int defaultValue = 0) { return values.TryGetValue(key, out object v) && v is int i ? i : defaultValue; }
 		public static void SetInt(string key, int value) { values[key] = value; }
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void DeleteAll() { values.Clear(); }
 		public static void Save() { }
 	}
@@ -126,7 +121,6 @@ namespace UnityEngine
 
 		public static void Register(string path, Object asset) { assets[path] = asset; }
 		public static Object Load(string path) { return assets.TryGetValue(path, out Object o) ? o : null; }
-		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
 	}
 
 	public class ScriptableObject : Object

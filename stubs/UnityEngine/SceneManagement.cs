@@ -2,7 +2,7 @@
 // the host's builder for that scene. Not Unity's code.
 namespace UnityEngine.SceneManagement
 {
-	public enum LoadSceneMode { Single, Additive }
+	public enum LoadSceneMode { Single }
 
 	public static class SceneManager
 	{
