@@ -155,7 +155,6 @@ namespace UnityEngine
 			{
 				case WaitForSeconds w: return Time.time >= r.since + w.seconds - 1e-4f;
 				case Coroutine c: return c.done;
-				case WWW w: return w.isDone && Time.frameCount > r.frame;
 				default: return Time.frameCount > r.frame;
 			}
 		}
