@@ -43,17 +43,16 @@ public class AvatarState : MonoBehaviour
 
     void Start()
     {
-        currentState = AvatarStateType.NONE;
-        state = AvatarStateType.NONE;
     }
 
     /// <summary>
-    /// OnEnable runs before Start, so on the first enable currentState still holds its default
-    /// NONE. That fires the Idle trigger, and each later re-enable replays the last state.
+    /// OnEnable runs before Start, so on the first enable it applies the state set in the
+    /// inspector (the default NONE fires the Idle trigger), and each later re-enable replays the
+    /// last state, or the one set while disabled.
     /// </summary>
     private void OnEnable()
     {
-        switchStateTo(currentState);
+        switchStateTo(state);
     }
 
     // Update is called once per frame

@@ -47,6 +47,24 @@ public class ComponentTests
 		Assert.Equal(new[] { "Open", "Open", "Idle" }, animator.triggers);
 	}
 
+	[Fact]
+	public void J19_StateSetBeforeTheFirstStartIsApplied()
+	{
+		Play.Start(null);
+		GameObject figure = new GameObject("Figure");
+		figure.SetActive(false);
+		Animator animator = Scenes.Add<Animator>("Model", figure.transform);
+		figure.AddComponent<AvatarState>().state = AvatarState.AvatarStateType.FLYING;
+		figure.SetActive(true);
+		GameObject other = new GameObject("Other");
+		Animator otherAnimator = Scenes.Add<Animator>("Model", other.transform);
+		other.AddComponent<AvatarState>().state = AvatarState.AvatarStateType.OPEN;
+		Host.Step();
+		Host.Step();
+		Assert.Equal(new[] { "Flying" }, animator.triggers);
+		Assert.Equal(new[] { "Idle", "Open" }, otherAnimator.triggers);
+	}
+
 	[Theory]
 	[InlineData(AvatarState.AvatarType.PARROT)]
 	[InlineData(AvatarState.AvatarType.ROBOT)]
