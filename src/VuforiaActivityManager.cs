@@ -69,6 +69,7 @@ public class VuforiaActivityManager : MonoBehaviour
     public static void DeactivateVuforia()
     {
         VuforiaBehaviour.Instance.enabled = false;
+        vuforiaActive = false;
     }
 
 }

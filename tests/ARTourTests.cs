@@ -139,10 +139,11 @@ public class ARTourTests
 		Assert.False(VuforiaBehaviour.Instance.enabled);
 		Play.Do("wait 0.02");
 		Assert.True(VuforiaBehaviour.Instance.enabled);
+		Assert.True(VuforiaActivityManager.vuforiaActive);
 		VuforiaActivityManager.DeactivateVuforia();
-		Assert.False(VuforiaBehaviour.Instance.enabled);
+		Assert.False(VuforiaBehaviour.Instance.enabled || VuforiaActivityManager.vuforiaActive);
 		VuforiaActivityManager.instance.ActivateVuforiaInst();
-		Assert.True(VuforiaBehaviour.Instance.enabled);
+		Assert.True(VuforiaBehaviour.Instance.enabled && VuforiaActivityManager.vuforiaActive);
 
 		SceneManager.LoadScene("vuforia");
 		Play.Do("wait 0.1");
