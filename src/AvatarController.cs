@@ -46,8 +46,8 @@ public class AvatarController : MonoBehaviour
 
     private void OnMouseDown()
     {
-        // An unfocused avatar ignores taps while another one is focused. A focused avatar always
-        // goes back, and at that point parameter is already 1.
+        // An unfocused avatar ignores taps while another one is focused. A focused avatar goes
+        // back unless it is already on its way, so at that point parameter is 1.
         if (!focussed)
         {
             if (!isOnFocus)
@@ -55,7 +55,7 @@ public class AvatarController : MonoBehaviour
                 focusAvatar();
             }
         }
-        else
+        else if (!snapBack)
         {
             sendAvatarBack();
         }
