@@ -71,6 +71,7 @@ public class AvatarInstantiator : MonoBehaviour
         // Each line is one participant. Blank lines and lines with fewer than 12 comma fields are
         // skipped.
         string[] lines = www.text.Split('\n');
+        www.Dispose();
 
         // Each of these sequences is replaced by the letter on the matching line below. The
         // replacement happens before the line is split.
@@ -123,7 +124,7 @@ public class AvatarInstantiator : MonoBehaviour
                 data.isAccompanied = values[9];
                 data.isAlumi = values[10];
                 data.avatarcode = values[11].Replace('|', ',');
-                data.accompaniedBy = values[12].Replace('|', ',');
+                data.accompaniedBy = values.Length > 12 ? values[12].Replace('|', ',') : string.Empty;
 
             }
             catch (Exception e)
@@ -293,7 +294,7 @@ public class AvatarInstantiator : MonoBehaviour
                         if ((string.IsNullOrEmpty(focus[k]))){
                             continue;
                         }
-                        if(k > 0)
+                        if(finalFocus.Length > 0)
                         {
                             finalFocus += " | ";
                         }
