@@ -422,7 +422,9 @@ public class VuMarkPicker : MonoBehaviour
     {
         WWW www = new WWW(url); //Download the image
         yield return www;
-        conEntry.contentSprites[spriteIndex] = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0, 0)); //Create sprite and save it
+        Texture2D texture = www.texture; //Each read of www.texture makes a new texture, so read it once
+        www.Dispose();
+        conEntry.contentSprites[spriteIndex] = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0)); //Create sprite and save it
     }
 
     private IEnumerator PrepareThumbnail(string url, int thumbnailIndex) //Downloads the thumbnail for a VideoView/v360 VideoView and saves it to the conEntry
@@ -430,7 +432,9 @@ public class VuMarkPicker : MonoBehaviour
         WWW www = new WWW(url);
         while (!www.isDone) yield return 0; //Wait for texture to complete downloading
         yield return www;
+        Texture2D texture = www.texture;
+        www.Dispose();
 
-        conEntry.thumbnailSprites[thumbnailIndex] = Sprite.Create(www.texture, new Rect(0, 0, www.texture.width, www.texture.height), new Vector2(0, 0)); //Create sprite and save it
+        conEntry.thumbnailSprites[thumbnailIndex] = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0, 0)); //Create sprite and save it
     }
 }

@@ -41,6 +41,9 @@ namespace UnityEngine
 
 		static int BigEndian(byte[] b, int at) { return b[at] << 24 | b[at + 1] << 16 | b[at + 2] << 8 | b[at + 3]; }
 
+		/// <summary>No native request here to release.</summary>
+		public void Dispose() { }
+
 		internal void WaitUntilDone() { fetch.Wait(); }
 	}
 
