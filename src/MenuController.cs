@@ -35,6 +35,7 @@ public class MenuController : MonoBehaviour {
 	public void CloseMenu()
     {
 		MainMenu.SetActive(false);
+		MenuButton.GetComponent<Image>().color = new Color32(0, 117, 86, 255);
 		menuOut = false;
 	}
 
