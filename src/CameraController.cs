@@ -18,6 +18,10 @@ public class CameraController : MonoBehaviour {
 
 		camTex.Play();
 	}
+
+	void OnDestroy () {
+		camTex.Stop();
+	}
 	
 	// Update is called once per frame
 	void Update () {

@@ -107,5 +107,6 @@ namespace UnityEngine
 		public int videoRotationAngle { get { return deviceRotation; } }
 		public bool videoVerticallyMirrored { get { return deviceMirrored; } }
 		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
 	}
 }
