@@ -5,7 +5,7 @@ namespace RogoDigital.Lipsync {
 		public BlendSystem blendSystem;
 
 		protected void OnDestroy() {
-			blendSystem.Unregister(this);
+			if (blendSystem != null) blendSystem.Unregister(this);
 		}
 
 		/// <summary>
