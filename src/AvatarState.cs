@@ -41,14 +41,9 @@ public class AvatarState : MonoBehaviour
 
     public AvatarStateType state;
 
-    void Start()
-    {
-    }
-
     /// <summary>
-    /// OnEnable runs before Start, so on the first enable it applies the state set in the
-    /// inspector (the default NONE fires the Idle trigger), and each later re-enable replays the
-    /// last state, or the one set while disabled.
+    /// The first enable applies the state set in the inspector (the default NONE fires the Idle
+    /// trigger), and each later re-enable replays the last state, or the one set while disabled.
     /// </summary>
     private void OnEnable()
     {
