@@ -147,7 +147,7 @@ public class VuMarkPicker : MonoBehaviour
 					panel.localRotation = Quaternion.Euler( SpreadSheetData.GetRotation(instanceId));
 					FillLists(instanceId); //Fill in the content from our content entry into our lists
                     SetButtons(topList.Count > 1, bottomList.Count > 1); //Toggle arrows to allow switching list items. Only show them if we actually have multiple items
-					EmptyOldNavPoints(); //Instantiate new navigation points for the new list
+					InstantiateNavPoints(); //Instantiate new navigation points for the new list
 					loadFirst(instanceId); //Assign first content items to their part of the panel
 					LoadRobot(SpreadSheetData.GetName(instanceId));
 					lastLoadedId = instanceId; //Remember that we've already loaded this entry, so we don't fill the lists again every time we see it
@@ -194,7 +194,7 @@ public class VuMarkPicker : MonoBehaviour
         }
     }
 
-    private void EmptyOldNavPoints() //Instantiates new navigation points for the top and bottom of our panel, based on how many items are in our lists
+    private void InstantiateNavPoints() //Instantiates new navigation points for the top and bottom of our panel, based on how many items are in our lists
     {
         for(int i = 0;i < topList.Count;i++)
         {
