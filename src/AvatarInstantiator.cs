@@ -52,8 +52,7 @@ public class AvatarInstantiator : MonoBehaviour
     private string Recode(string proper)
     {
         byte[] bytes = System.Text.Encoding.UTF8.GetBytes(proper);
-        string final = System.Text.Encoding.Default.GetString(bytes);
-        return final;
+        return System.Text.Encoding.Default.GetString(bytes);
     }
 
 
@@ -228,7 +227,7 @@ public class AvatarInstantiator : MonoBehaviour
 
                 avatar.GetComponent<AvatarController>().cam = player.GetComponentInChildren<Camera>();
                 avatar.GetComponent<AvatarController>().lwc = GameObject.Find("LWC");
-                avatar.GetComponent<AvatarController>().mask = avatar.GetComponentInChildren<Mask>(); ;
+                avatar.GetComponent<AvatarController>().mask = avatar.GetComponentInChildren<Mask>();
                 avatar.GetComponent<AvatarController>().infoSize = avatar.transform.Find("Infobox").GetComponent<RectTransform>().sizeDelta.y;
                 avatar.transform.parent = GameObject.Find("LWC").transform;
 
@@ -265,7 +264,7 @@ public class AvatarInstantiator : MonoBehaviour
                 avatar.transform.Find("Kopf").GetComponent<Renderer>().material = teintColors[teintColor];
                 avatar.transform.Find("Hand1").GetComponent<Renderer>().material = teintColors[teintColor];
                 avatar.transform.Find("Hand2").GetComponent<Renderer>().material = teintColors[teintColor];
-                avatar.transform.Find("Brille").gameObject.SetActive((glasses == 1 ? true : false));
+                avatar.transform.Find("Brille").gameObject.SetActive(glasses == 1);
                 Transform display = avatar.transform.Find("Infobox").Find("Mask").Find("BackgroundPanel");
 
                 // Details are shown only when the row has 13 fields and its display flag is

@@ -16,7 +16,7 @@ public class LWCSwipe : MonoBehaviour
     void Update()
     {
 
-		if (base.transform.localRotation != Quaternion.identity) {
+		if (transform.localRotation != Quaternion.identity) {
             allowDragging = false;
         }
 

@@ -43,8 +43,7 @@ public class LookAtHandler : MonoBehaviour {
 	Vector2 randomLookAt() {
 		float x = Random.Range (minX, maxX);
 		float y = Random.Range (minY, maxY);
-		Vector2 vec2 = new Vector2 (x, y);
-		return  vec2;
+		return new Vector2 (x, y);
 	}
 
 	// waits and sets value

@@ -28,7 +28,7 @@ public class PlayButton : MonoBehaviour
         //panorama picture button
         if (vuMarkPicker.selectedType == "panimg")
         {
-            vuMarkPicker.panoramaSkyboxMat.SetTexture("_Tex", (Texture)vuMarkPicker.bottomList[vuMarkPicker.currentBottom].GetContent().texture);
+            vuMarkPicker.panoramaSkyboxMat.SetTexture("_Tex", vuMarkPicker.bottomList[vuMarkPicker.currentBottom].GetContent().texture);
             cam.clearFlags = CameraClearFlags.Skybox;
         }
         // video button
