@@ -37,7 +37,7 @@ public class ARTourTests
 	}
 
 	[Fact]
-	public void J15_SheetLoadsAtStartAndThePickerWaitsForIt()
+	public void SheetLoadsAtStartAndThePickerWaitsForIt()
 	{
 		SpreadSheetData.entries = new List<TableEntry>();
 		VuMarkPicker.spriteSheetInitialized = false;
@@ -53,7 +53,7 @@ public class ARTourTests
 	}
 
 	[Fact]
-	public void J16_MarkerFillsThePanelFromItsEntryOnce()
+	public void MarkerFillsThePanelFromItsEntryOnce()
 	{
 		Play.Start("ARTour");
 		Play.Do("wait 0.1", "marker 1");
@@ -82,7 +82,7 @@ public class ARTourTests
 	}
 
 	[Fact]
-	public void J17_PlayShowsPanoramaVideoAnd360AndPresentationRestores()
+	public void PlayShowsPanoramaVideoAnd360AndPresentationRestores()
 	{
 		Play.Start("ARTour");
 		Play.Do("wait 0.1", "marker 1", "wait 1", "click Play");
@@ -114,7 +114,7 @@ public class ARTourTests
 	}
 
 	[Fact]
-	public void J18_HintMarkerChildAndTextureCubes()
+	public void HintMarkerChildAndTextureCubes()
 	{
 		Play.Start("ARTour", SystemLanguage.German);
 		Assert.Equal("Suchen sie im DRABERO nach diesen Markern!", Play.Get<TextMeshProUGUI>("InfoText").text);
@@ -130,7 +130,7 @@ public class ARTourTests
 	}
 
 	[Fact]
-	public void J18_VuforiaInitialisesWhenNeededTogglesAndStaysOneInstance()
+	public void VuforiaInitialisesWhenNeededTogglesAndStaysOneInstance()
 	{
 		VuforiaActivityManager.instance = null;
 		Host.RegisterScene("vuforia", () => Scenes.Add<VuforiaActivityManager>("Vuforia").activateVuforiaOnStart = true);

@@ -24,7 +24,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void J19_ChangedStateFiresItsTriggerOnceOnTheNextFrame()
+	public void ChangedStateFiresItsTriggerOnceOnTheNextFrame()
 	{
 		Animator animator = Figure(AvatarState.AvatarType.ROBOT, out AvatarState state);
 		state.state = AvatarState.AvatarStateType.FLYING;
@@ -35,7 +35,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void J19_EnableReplaysTheLastStateAndNoneFallsBackToIdle()
+	public void EnableReplaysTheLastStateAndNoneFallsBackToIdle()
 	{
 		Animator animator = Figure(AvatarState.AvatarType.UFO, out AvatarState state);
 		state.state = AvatarState.AvatarStateType.OPEN;
@@ -48,7 +48,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void J19_StateSetBeforeTheFirstStartIsApplied()
+	public void StateSetBeforeTheFirstStartIsApplied()
 	{
 		Play.Start(null);
 		GameObject figure = new GameObject("Figure");
@@ -70,7 +70,7 @@ public class ComponentTests
 	[InlineData(AvatarState.AvatarType.ROBOT)]
 	[InlineData(AvatarState.AvatarType.UFO)]
 	[InlineData(AvatarState.AvatarType.MONSTER)]
-	public void J19_EveryFigureMapsEachStateToItsTrigger(AvatarState.AvatarType type)
+	public void EveryFigureMapsEachStateToItsTrigger(AvatarState.AvatarType type)
 	{
 		Animator animator = Figure(type, out AvatarState state);
 		foreach (AvatarState.AvatarStateType s in System.Enum.GetValues<AvatarState.AvatarStateType>()) state.switchStateTo(s);
@@ -91,7 +91,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void J20_CoinShowsThenTheScanTipReturns()
+	public void CoinShowsThenTheScanTipReturns()
 	{
 		BottomPanelCoin panel = Panel();
 		string tip = panel.text.text;
@@ -105,7 +105,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void J20_ShowFifoPicksTheCoinPerFigureAndTheMatchingHint()
+	public void ShowFifoPicksTheCoinPerFigureAndTheMatchingHint()
 	{
 		BottomPanelCoin panel = Panel();
 		string[] names = { "UFOAvatar", "MonsterAvatar", "ParrotAvatar", "RobotAvatar", "Memory" };
@@ -142,7 +142,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void J21_SwitchingLeavesOnlyTheNewStateActive()
+	public void SwitchingLeavesOnlyTheNewStateActive()
 	{
 		GameStateManager manager = Machine(out Phase a, out Phase b);
 		manager.switchTo(a);
@@ -155,7 +155,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void J21_LeaveRunsBeforeHidingEnterAfterShowingAndNullOnlyLeaves()
+	public void LeaveRunsBeforeHidingEnterAfterShowingAndNullOnlyLeaves()
 	{
 		GameStateManager manager = Machine(out Phase a, out Phase b);
 		manager.switchTo(a);
@@ -167,7 +167,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void J22_SyncHandlerPlaysItsClipAtStart()
+	public void SyncHandlerPlaysItsClipAtStart()
 	{
 		Play.Start(null);
 		GameObject face = new GameObject("Face");
@@ -181,7 +181,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void J22_GetShapeMixesTheCharactersEmotions()
+	public void GetShapeMixesTheCharactersEmotions()
 	{
 		Play.Start(null);
 		LipSync character = new GameObject("Face").AddComponent<LipSync>();
@@ -209,7 +209,7 @@ public class ComponentTests
 	[InlineData(new[] { .5f, .3f, .2f }, .7f, new[] { .7f, .18f, .12f })]
 	[InlineData(new[] { .5f, .45f, .05f }, .9f, new[] { .5f, .45f, .05f })]
 	[InlineData(new[] { .3f }, .4f, new[] { 1f })]
-	public void J22_SetWeightRebalancesRevertsOrForcesALoneEmotionToOne(float[] weights, float weight, float[] expected)
+	public void SetWeightRebalancesRevertsOrForcesALoneEmotionToOne(float[] weights, float weight, float[] expected)
 	{
 		EmotionMixer mixer = new EmotionMixer();
 		foreach (float w in weights) mixer.emotions.Add(new EmotionMixer.EmotionComponent("E" + mixer.emotions.Count, w));
@@ -223,7 +223,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void J22_DestroyedUserLeavesItsBlendSystem()
+	public void DestroyedUserLeavesItsBlendSystem()
 	{
 		Play.Start(null);
 		GameObject face = new GameObject("Face");
@@ -242,7 +242,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void J22_CleanUpLeavesEverySystemOnItsObjectThatListsIt()
+	public void CleanUpLeavesEverySystemOnItsObjectThatListsIt()
 	{
 		Play.Start(null);
 		GameObject face = new GameObject("Face");
@@ -262,7 +262,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void J23_CanvasIsFreeWhileNoWatchedObjectIsActiveItself()
+	public void CanvasIsFreeWhileNoWatchedObjectIsActiveItself()
 	{
 		Play.Start(null);
 		CanvasWatcher watcher = Scenes.Add<CanvasWatcher>("Canvas");
@@ -276,7 +276,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void J23_SinusoidalMovementBobsAlongItsUpAxis()
+	public void SinusoidalMovementBobsAlongItsUpAxis()
 	{
 		Play.Start(null);
 		SinusoidalMovement bob = Scenes.Add<SinusoidalMovement>("Bob");
@@ -291,7 +291,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void J23_LookAtHandlerTurnsTowardARandomPointInRangeAfter3s()
+	public void LookAtHandlerTurnsTowardARandomPointInRangeAfter3s()
 	{
 		Play.Start(null);
 		Transform head = Scenes.Obj("Head").transform;
@@ -313,7 +313,7 @@ public class ComponentTests
 	}
 
 	[Fact]
-	public void J23_HandleTextFilePrintsTheFileAtItsPath()
+	public void HandleTextFilePrintsTheFileAtItsPath()
 	{
 		Play.Start(null);
 		string path = Path.GetTempFileName();

@@ -29,7 +29,7 @@ public class LWCTests
 	}
 
 	[Fact]
-	public void J12_UsableRowsBecomeAvatarsAroundThePlayer()
+	public void UsableRowsBecomeAvatarsAroundThePlayer()
 	{
 		UnityEngine.Random.InitState(1);
 		Play.Start("LWCscene");
@@ -55,7 +55,7 @@ public class LWCTests
 	}
 
 	[Fact]
-	public void J13_TapFocusesAnAvatarOthersWaitSecondTapSendsItBack()
+	public void TapFocusesAnAvatarOthersWaitSecondTapSendsItBack()
 	{
 		UnityEngine.Random.InitState(2);
 		Play.Start("LWCscene");
@@ -79,7 +79,7 @@ public class LWCTests
 	}
 
 	[Fact]
-	public void J14_DragTurnsTheContainerGermanTextBackgroundAndGyro()
+	public void DragTurnsTheContainerGermanTextBackgroundAndGyro()
 	{
 		Play.Start("LWCscene", SystemLanguage.German);
 		Assert.StartsWith("Hier sehen Sie", Play.Get<TextMeshProUGUI>("InfoText").text);

@@ -30,7 +30,7 @@ public class MainTests
 	static int Count(string text) { return Play.Output.ToString().Split(text).Length - 1; }
 
 	[Fact]
-	public void J1_StartButtonShowsAfterTwoSecondsAndOpensMain()
+	public void StartButtonShowsAfterTwoSecondsAndOpensMain()
 	{
 		Play.Start("splash");
 		Play.Do("wait 1.9");
@@ -41,7 +41,7 @@ public class MainTests
 	}
 
 	[Fact]
-	public void J2_MenuButtonTogglesTheMenuWithItsColourCloseAndQuit()
+	public void MenuButtonTogglesTheMenuWithItsColourCloseAndQuit()
 	{
 		OpenMain();
 		Unlock();
@@ -61,7 +61,7 @@ public class MainTests
 	[Theory]
 	[InlineData(SystemLanguage.German, "Anmelden", "IMPRESSUM", "Internet Verbindung benötigt", "10years_de")]
 	[InlineData(SystemLanguage.English, "Sign Up", "LEGAL NOTICE", "Internet connection required", "10years_en")]
-	public void J3_MainSceneSpeaksTheSystemLanguage(SystemLanguage language, string signUp, string legal, string note, string headline)
+	public void MainSceneSpeaksTheSystemLanguage(SystemLanguage language, string signUp, string legal, string note, string headline)
 	{
 		OpenMain(language);
 		Unlock();
@@ -74,7 +74,7 @@ public class MainTests
 	}
 
 	[Fact]
-	public void J4_MenuEntriesOpenTheirTargets()
+	public void MenuEntriesOpenTheirTargets()
 	{
 		OpenMain();
 		Unlock();
@@ -97,7 +97,7 @@ public class MainTests
 	}
 
 	[Fact]
-	public void J5_FirstStartPlaysThePresenterOnceAndReplayPlaysItAgain()
+	public void FirstStartPlaysThePresenterOnceAndReplayPlaysItAgain()
 	{
 		OpenMain();
 		Play.Do("wait 0.1");
@@ -132,7 +132,7 @@ public class MainTests
 	}
 
 	[Fact]
-	public void J6_StartInfoHidesAfterItsSecondsOrWhenTapped()
+	public void StartInfoHidesAfterItsSecondsOrWhenTapped()
 	{
 		OpenMain();
 		Play.Do("wait 2.9");
@@ -145,7 +145,7 @@ public class MainTests
 	}
 
 	[Fact]
-	public void J7_CodeMenuStaysUntilTheRightPinWhichIsSavedForTheNextStart()
+	public void CodeMenuStaysUntilTheRightPinWhichIsSavedForTheNextStart()
 	{
 		OpenMain();
 		Play.Do("click CancelButton", "wait 1.2", "click MenuButton");
@@ -189,7 +189,7 @@ public class MainTests
 	[Theory]
 	[InlineData(null, "registration")]
 	[InlineData(Offline, "main")]
-	public void J8_SignUpChecksTheConnection(string url, string scene)
+	public void SignUpChecksTheConnection(string url, string scene)
 	{
 		OpenMain();
 		Unlock();

@@ -23,7 +23,7 @@ public class RegistrationTests
 	[Theory]
 	[InlineData(SystemLanguage.German, "ANMELDUNG", "Vorname*", "weiter", "Meine Themenschwerpunkte")]
 	[InlineData(SystemLanguage.English, "REGISTRATION", "Name*", "next", "My Main Topics")]
-	public void J9_FormInTheLanguageOffersTheTopicsList(SystemLanguage language, string head, string name, string next, string topics)
+	public void FormInTheLanguageOffersTheTopicsList(SystemLanguage language, string head, string name, string next, string topics)
 	{
 		Play.Start("registration", language);
 		Assert.Equal(head, Play.Get<TextMeshProUGUI>("Headline").text);
@@ -47,7 +47,7 @@ public class RegistrationTests
 	}
 
 	[Fact]
-	public void J10_DesignAnAvatarConfirmAndGoToLookWhosComing()
+	public void DesignAnAvatarConfirmAndGoToLookWhosComing()
 	{
 		Designer();
 		Assert.False(Find("RegistrationPanel").activeSelf);
@@ -77,7 +77,7 @@ public class RegistrationTests
 	}
 
 	[Fact]
-	public void J11_BackKeyLeavesTheDesignerForTheFormThenGoesToMain()
+	public void BackKeyLeavesTheDesignerForTheFormThenGoesToMain()
 	{
 		Designer("key escape");
 		Assert.True(Find("RegistrationPanel").activeSelf);
